@@ -139,7 +139,7 @@ namespace PrototypeGame02
                                                           (int)textSize.Y + 32);
 
             // White tint with the transition alpha fades every sprite and string together.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             spriteBatch.Begin();
 

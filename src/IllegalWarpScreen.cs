@@ -188,7 +188,7 @@ namespace PrototypeGame02
 
             // Fade the popup alpha during transitions.
             Color color = new Color(255, 0, 0,
-                                               (byte)TransitionAlpha);
+                                               (int)TransitionAlpha);
 
             spriteBatch.Begin();
 

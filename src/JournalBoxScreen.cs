@@ -254,7 +254,7 @@ namespace PrototypeGame02
                                         (int)viewportSize.Y / 2 + 32);
 
             // Fade the popup alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // Begin the sprite batch effect.
             if (TransitionAlpha < 255)

@@ -242,7 +242,7 @@ namespace PrototypeGame02
             // the 1.25 scale grows it around that centre.
             Vector2 titleOrigin = font.MeasureString(menuTitle) / 2;
             Color titleColor = new Color(255, 255, 255,
-                                                    TransitionAlpha);
+                                                    (int)TransitionAlpha);
             float titleScale = 1.25f;
 
             // The title rises up to 100 px as it transitions, reaching Y = -20 at position 1.

@@ -281,7 +281,7 @@ namespace PrototypeGame02
             Vector2 ADTextSize = font.MeasureString(ADText);
             Vector2 ADTextPosition = new Vector2((int)(viewportSize.X / 4 + (int)viewportSize.X / 2), ((int)viewportSize.Y) * 3 / 4);
 
-            Color tempC = new Color(255, 255, 255, TransitionAlpha);
+            Color tempC = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // The texts are drawn with the transition fade:
             if(TransitionAlpha < 255)
@@ -296,7 +296,7 @@ namespace PrototypeGame02
                     topMessage = parseText(topMessage, font, ((int)viewportSize.X) * 2 / 3);                    
                     Rectangle backDrop = new Rectangle((int)(textPosition.X-15), (int)(textPosition.Y - 15), (int)(font.MeasureString(topMessage).X + 30),
                                                                 (int)(font.MeasureString(topMessage).Y + 30));
-                    Color temp3 = new Color(255, 255, 255, TransitionAlpha);
+                    Color temp3 = new Color(255, 255, 255, (int)TransitionAlpha);
                     // The backdrop stays at three quarters of the text alpha, for example 191 at
                     // full fade-in.
                     temp3.A = (byte)((TransitionAlpha * 3)/4);
