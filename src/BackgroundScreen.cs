@@ -120,6 +120,7 @@ namespace PrototypeGame02
             // Always passes false for coveredByOtherScreen, so the base update never sees this
             // screen as covered by the menus drawn on top of it.
             base.Update(gameTime, otherScreenHasFocus, false);
+            audioEngine.Update();
 
             level.Update(gamestate);
 

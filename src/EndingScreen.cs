@@ -131,6 +131,7 @@ namespace PrototypeGame02
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {// Update the base class
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
+            audioEngine.Update();
 
             //incrementing the time variable
             lastTime++;

@@ -229,6 +229,7 @@ namespace PrototypeGame02
                                                        bool coveredByOtherScreen)
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
+            audioEngine.Update();
 
             // While waiting, everything below is skipped, including the music restart and the
             // queued sound flags.
@@ -520,8 +521,6 @@ namespace PrototypeGame02
                     playerCharacter.leftRightCommand = 1;
                 }
 
-                if (thumbstick.X >= -0.2f && thumbstick.X <= 0.2f)
-                    playerCharacter.leftRightCommand = 0;
 
 
                 // Manages respond when jump is pressed
@@ -531,8 +530,6 @@ namespace PrototypeGame02
                 // A jump needs a fresh A press and no suppression left over from a warp.
                 if(!aButtonIsPressed && gamePadState.Buttons.A == ButtonState.Pressed && previousGamepadState.Buttons.A == ButtonState.Released)
                     playerCharacter.jumpPressed = true;
-                else
-                    playerCharacter.jumpPressed = false;
                 
 
 

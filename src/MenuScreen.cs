@@ -187,6 +187,7 @@ namespace PrototypeGame02
                                                        bool coveredByOtherScreen)
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
+            audioEngine.Update();
 
             for (int i = 0; i < menuEntries.Count; i++)
             {

@@ -107,11 +107,21 @@ namespace PrototypeGame02
             int count = gameState.Messages.Count;
 
             // Keys step one century per new press.
-            if (input.IsNewKeyPress(Keys.Right, ControllingPlayer, out playerIndex))
+            if ((10000 >= gameState.Year + 100)
+                && input.IsNewKeyPress(Keys.Right, ControllingPlayer, out playerIndex))
+            {
                 gameState.Year += 100;
+                int index = level.FindNearestIC(gameState.Year);
+                level.SetICForIndex(index);
+            }
 
-            if (input.IsNewKeyPress(Keys.Left, ControllingPlayer, out playerIndex))
+            if ((-3000 <= gameState.Year - 100)
+                && input.IsNewKeyPress(Keys.Left, ControllingPlayer, out playerIndex))
+            {
                 gameState.Year -= 100;
+                int index = level.FindNearestIC(gameState.Year);
+                level.SetICForIndex(index);
+            }
 
             // Holding the stick past .75 steps every frame; a lighter push steps only on the frame
             // it leaves zero. Momentum grows by .1 per stepping frame and the step is its whole
