@@ -499,7 +499,7 @@ namespace PrototypeGame02
                 if (keyboardState.IsKeyDown(Keys.Down))
                     movement.Y++;
 
-                if(keyboardState.IsKeyDown(Keys.Enter))
+                if(input.IsNewKeyPress(Keys.Enter, ControllingPlayer, out _))
                     showJournal();
 
                 if(keyboardState.IsKeyDown(Keys.T))

@@ -64,6 +64,20 @@ namespace PrototypeGame02.Tests
         }
 
         [Fact]
+        public void EnterOpensTheJournalOnlyWhenNewlyPressed()
+        {
+            // Enter held on from accepting a year does not open the journal.
+            GameplayScreen play = fixture.Level(1);
+            InputState held = Keys(Key.Enter);
+            held.LastKeyboardStates[0] = new Microsoft.Xna.Framework.Input.KeyboardState(Key.Enter);
+            play.HandleInput(held);
+            Assert.Same(play, fixture.Manager.GetScreens().Last());
+
+            play.HandleInput(Keys(Key.Enter));
+            fixture.Top<JournalBoxScreen>();
+        }
+
+        [Fact]
         public void TheMachineNoteOpensTheYearSelect()
         {
             GameplayScreen play = fixture.Level(1);
