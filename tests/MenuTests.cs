@@ -133,6 +133,25 @@ namespace PrototypeGame02.Tests
         }
 
         [Fact]
+        public void MenuMusicStartsAgainWhenItHasRunOut()
+        {
+            BackgroundScreen background = new BackgroundScreen();
+            Game1.musicOn = true;
+            fixture.Show(background);
+            Cue first = Field<Cue>(background, "backgroundMusic");
+            Assert.True(first.IsPlaying);
+
+            for (int i = 0; i < 100 && Field<Cue>(background, "backgroundMusic") == first; i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                background.Update(Frame(), true, false);
+            }
+
+            Assert.NotSame(first, Field<Cue>(background, "backgroundMusic"));
+            Assert.True(Field<Cue>(background, "backgroundMusic").IsPlaying);
+        }
+
+        [Fact]
         public void InitialLevelIsLockedUntilALevelIsFinishedThenCyclesThroughTheLevelsReached()
         {
             OptionsMenuScreen options = new OptionsMenuScreen();
