@@ -113,6 +113,14 @@ namespace PrototypeGame02
         public override void UnloadContent()
         {
             content.Unload();
+            backgroundMusic.Stop(AudioStopOptions.Immediate);
+            soundBank.Dispose();
+            waveBank.Dispose();
+            audioEngine.Dispose();
+            renderer.Dispose();
+            ShaderRenderTarget.Dispose();
+            ShaderTexture.Dispose();
+            tempRenderTarget.Dispose();
         }
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
@@ -125,8 +133,9 @@ namespace PrototypeGame02
             level.Update(gamestate);
 
             // An XACT cue plays only once, so a finished cue is replaced by a fresh one from the
-            // sound bank. Together with the stop below, this follows Game1.musicOn every frame.
-            if (backgroundMusic.IsStopped && Game1.musicOn)
+            // sound bank. Together with the stop below, this follows Game1.musicOn every frame,
+            // until the screen exits: the music stops with it.
+            if (backgroundMusic.IsStopped && Game1.musicOn && !IsExiting)
             {
                 backgroundMusic = soundBank.GetCue("Kool Kats");
                 backgroundMusic.Play();
@@ -160,7 +169,10 @@ namespace PrototypeGame02
 
             
             ScreenManager.GraphicsDevice.SetRenderTarget(null);
-            // From here on, the shader pass samples what was just drawn into tempRenderTarget.
+            // From here on, the shader pass samples what was just drawn into tempRenderTarget; the
+            // target made at load is let go the first time.
+            if (ShaderRenderTarget != tempRenderTarget)
+                ShaderRenderTarget.Dispose();
             ShaderRenderTarget = tempRenderTarget;
 
             // Order matters: background and pegs first, then the shaded water over them, then the

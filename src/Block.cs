@@ -163,6 +163,7 @@ namespace PrototypeGame02
             tempActive = active;
             Block copiedBlock = new Block(tempPos, tempPrevPos, tempPrevVel, tempForces, center, size, diagSize, age, frictionCoefficient,spritesheetRectangle,spriteSheet, spriteSheetMoss, levelSize);
             copiedBlock.active = tempActive;
+            copiedBlock.interacts = interacts;
 
             List<BlockIC> tempInitialCoditions = new List<BlockIC>();
             foreach (BlockIC ic in InitialCoditions)

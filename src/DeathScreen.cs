@@ -125,7 +125,7 @@ namespace PrototypeGame02
 
             foreach (string word in text.Split(' '))
             {
-                if (font.MeasureString(strlen + word).Length() > width)
+                if (font.MeasureString(strlen + word).X > width)
                 {
                     ret += strlen + '\n';
                     strlen = string.Empty;

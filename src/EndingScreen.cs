@@ -117,8 +117,13 @@ namespace PrototypeGame02
         /// </summary>
         public override void UnloadContent()
         {
-            // Get rid of all content to save memory
+            // Get rid of all content to save memory, and stop the music
             content.Unload();
+            backgroundMusic.Stop(AudioStopOptions.Immediate);
+            soundBank.Dispose();
+            waveBank.Dispose();
+            audioEngine.Dispose();
+            renderer.Dispose();
         }
 
         #endregion

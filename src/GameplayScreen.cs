@@ -171,8 +171,17 @@ namespace PrototypeGame02
         /// </summary>
         public override void UnloadContent()
         {
-            // Releases everything loaded through this screen's content manager.
+            // Releases everything loaded through this screen's content manager, and what it made
+            // itself.
             content.Unload();
+            backgroundMusic.Stop(AudioStopOptions.Immediate);
+            soundBank.Dispose();
+            waveBank.Dispose();
+            audioEngine.Dispose();
+            renderer.Dispose();
+            ShaderRenderTarget.Dispose();
+            ShaderTexture.Dispose();
+            tempRenderTarget.Dispose();
         }
 
         public void showJournal()
@@ -503,7 +512,8 @@ namespace PrototypeGame02
                     showJournal();
 
                 if(keyboardState.IsKeyDown(Keys.T))
-                    showTimeSelect();
+                    if((gamestate.Level==1 && gamestate.hasMachine)||(gamestate.Level!=1))
+                        showTimeSelect();
 
                 // Save current keyboard state for comparison next update
                 previousKeyboardState = keyboardState;
@@ -615,7 +625,9 @@ namespace PrototypeGame02
                 // drawing to the back buffer.
                 ScreenManager.GraphicsDevice.SetRenderTarget(null);
                 // RenderTarget2D derives from Texture2D, so the water pass output is sampled
-                // directly by the lens shader.
+                // directly by the lens shader; the texture made at load is let go the first time.
+                if (ShaderTexture != tempRenderTarget)
+                    ShaderTexture.Dispose();
                 ShaderTexture = tempRenderTarget;
 
             spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied, new SamplerState(), DepthStencilState.None, RasterizerState.CullNone, null, canvasTranslation);

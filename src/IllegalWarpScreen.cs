@@ -98,7 +98,7 @@ namespace PrototypeGame02
 
             foreach (string word in words)
             {
-                if (font.MeasureString(output + word).Length() > width)
+                if (font.MeasureString(output + word).X > width)
                 {
                     returnOutput += output + '\n';
                     output = string.Empty;
@@ -179,11 +179,12 @@ namespace PrototypeGame02
             // Center the message text in the viewport.
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             SpriteFont font = ScreenManager.Font;
-            string textToDisplay = "You cannot warp to this location & time!";
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
+            // Wraps at half the viewport width; an 800 px viewport gives lines of at most 400 px.
+            string textToDisplay = parseText("You cannot warp to this location & time!", font, viewport.Width / 2);
             Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
             Vector2 textSize = font.MeasureString(textToDisplay);
-            // The position is computed from the unwrapped, single-line text size.
+            // The position is computed from the size of the wrapped text.
             Vector2 textPosition = (viewportSize - textSize) / 2;
 
             // Fade the popup alpha during transitions.
@@ -192,8 +193,7 @@ namespace PrototypeGame02
 
             spriteBatch.Begin();
 
-            // Wraps at half the viewport width; an 800 px viewport gives lines of at most 400 px.
-            spriteBatch.DrawString(font, parseText(textToDisplay, font, viewport.Width / 2), textPosition, color);
+            spriteBatch.DrawString(font, textToDisplay, textPosition, color);
 
             spriteBatch.End();
             

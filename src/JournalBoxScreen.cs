@@ -151,6 +151,7 @@ namespace PrototypeGame02
                 { 
                     messageNumber++;
                      message = string.Copy(gameState.Messages[messageNumber - 1]); 
+                    position = 0; // reset to top
                 }
             }
 
@@ -160,6 +161,7 @@ namespace PrototypeGame02
                 {
                     messageNumber--;
                     message = string.Copy(gameState.Messages[messageNumber - 1]);
+                    position = 0; // reset to top
                 }
             }
             if (gamePadState.Triggers.Right > 0)
@@ -338,6 +340,7 @@ namespace PrototypeGame02
             spriteBatch.DrawString(font, parseText(message, font, (viewport.Width / 2)) , bubblesize, color);
 
             spriteBatch.End();
+            rs.Dispose();
         }
 
         /// <summary>
@@ -355,7 +358,7 @@ namespace PrototypeGame02
             {
                 // The width check leaves out the trailing space, so a line may end just past width
                 // by one space.
-                if (font.MeasureString(line + word).Length() > width)
+                if (font.MeasureString(line + word).X > width)
                 {
                     returnString = returnString + line + '\n';
                     line = string.Empty;

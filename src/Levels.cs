@@ -94,9 +94,9 @@ namespace PrototypeGame02
                 // SetICForIndex.
                 b.InitialCoditions.Clear();
 
-                // This uses the block's own age as the year of its starting state. These arrays
-                // are passed straight in, while SeveralYearSim copies them first.
-                BlockIC NewIC = new BlockIC(b.age, b.pos, b.prevpos, b.prevvel, b.size);
+                // This uses the block's own age as the year of its starting state. Copies of the
+                // arrays are saved, as in SeveralYearSim, so later steps leave this state as it was.
+                BlockIC NewIC = new BlockIC(b.age, (Vector2[])b.pos.Clone(), (Vector2[])b.prevpos.Clone(), (Vector2[])b.prevvel.Clone(), b.size);
                 b.InitialCoditions.Add(NewIC);
 
             }

@@ -68,6 +68,16 @@ namespace PrototypeGame02
             soundBank = new SoundBank(audioEngine, "Content\\Audio\\Sound Bank.xsb");
         }
 
+        /// <summary>
+        /// Lets go of the audio engine and banks the constructor made.
+        /// </summary>
+        public override void UnloadContent()
+        {
+            soundBank.Dispose();
+            waveBank.Dispose();
+            audioEngine.Dispose();
+        }
+
         #endregion
 
         #region Handle Input

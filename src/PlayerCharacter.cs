@@ -826,9 +826,9 @@ namespace PrototypeGame02
                 // The Atan2 values are in degrees; the snap only happens when at least one edge
                 // normal is within half a degree of the first test.
                 if (!(Math.Abs(180*(float)Math.Atan2(normals[0].X, normals[0].Y) / (float)Math.PI) > 0.5f &&
-                    Math.Abs(180 * (float)Math.Atan2(normals[1].X, normals[0].Y) / (float)Math.PI) > 0.5f &&
-                    Math.Abs(180 * (float)Math.Atan2(normals[2].X, normals[0].Y) / (float)Math.PI) > 0.5f &&
-                    Math.Abs(180 * (float)Math.Atan2(normals[3].X, normals[0].Y) / (float)Math.PI) > 0.5f))
+                    Math.Abs(180 * (float)Math.Atan2(normals[1].X, normals[1].Y) / (float)Math.PI) > 0.5f &&
+                    Math.Abs(180 * (float)Math.Atan2(normals[2].X, normals[2].Y) / (float)Math.PI) > 0.5f &&
+                    Math.Abs(180 * (float)Math.Atan2(normals[3].X, normals[3].Y) / (float)Math.PI) > 0.5f))
                 {
                     normaldot = float.MaxValue;
                     //raw correction
@@ -1048,11 +1048,11 @@ namespace PrototypeGame02
                         onSurface = true;
                         surfaceNormal = new Vector2(0,-1);
                     }
-                    // The correction is applied inside the loop, so each shape corner that passes
-                    // moves the player again by the same amount.
+                    // The correction is applied once, for the first shape corner that passes.
                     pos -= normaldot * normals[index];
                     float temp2 = Vector2.Dot(new Vector2(normals[index].Y, -normals[index].X), player_motion);
                     prevpos = pos - temp2 * frictionCoefficient * new Vector2(normals[index].Y, -normals[index].X);
+                    return;
                 }
             }
         }

@@ -359,7 +359,7 @@ namespace PrototypeGame02
 
             foreach (string word in wordArray)
             {
-                if (font.MeasureString(line + word).Length() > width)
+                if (font.MeasureString(line + word).X > width)
                 {
                     returnString = returnString + line + '\n';
                     line = String.Empty;

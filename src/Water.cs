@@ -150,15 +150,18 @@ namespace PrototypeGame02
 
             // Do a number of realtive rapid updates, but without decreasing the lifecount
             float orig_delt = delt;
-            // Erosion runs 50 fixed steps at a larger timestep and then restores delt, so the
-            // normal Update timestep is left unchanged. The density, pressure and force passes are
-            // not rerun here, so the forces from the last full Update are reused.
+            int orig_lifeCount = lifeCount;
+            // Erosion runs 50 fixed steps at a larger timestep and then restores delt and
+            // lifeCount, so the normal Update timestep and life are left unchanged. The density,
+            // pressure and force passes are not rerun here, so the forces from the last full
+            // Update are reused.
             delt = .2f;
             for (int i = 0; i < 50; i++)
             {  
                 UpdateAndNoteEdges(thislevel,thisspout,errodedBlockedges);
             }
             delt = orig_delt;
+            lifeCount = orig_lifeCount;
 
             // Apply the changes to the blocks
             foreach (Vector2 thisedge in errodedBlockedges)

@@ -1,5 +1,6 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 using static PrototypeGame02.Tests.GameFixture;
@@ -106,6 +107,9 @@ namespace PrototypeGame02.Tests
 
             Run(ending, 1, Pad(Microsoft.Xna.Framework.Input.Buttons.B));
             fixture.PumpUntil(() => fixture.Manager.GetScreens().Any(screen => screen is MainMenuScreen));
+            // The ending's music stops, and its audio is let go, as it leaves.
+            Assert.True(Field<Cue>(ending, "backgroundMusic").IsStopped);
+            Assert.True(Field<AudioEngine>(ending, "audioEngine").IsDisposed);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace PrototypeGame02.Tests
             fixture.Top<MessageBoxScreen>();
 
             // Down from Exit lands on Play Game again.
-            fixture.Show(menu);
+            fixture.Manager.RemoveScreen(fixture.Top<MessageBoxScreen>());
             menu.HandleInput(Keys(Key.Down));
             menu.HandleInput(Keys(Key.Enter));
             fixture.Top<LoadingScreen>();
@@ -101,12 +101,18 @@ namespace PrototypeGame02.Tests
         public void PlayGameLoadsTheInitialLevelOrTheEpilogue(int initialLevel, System.Type loaded)
         {
             MainMenuScreen menu = new MainMenuScreen();
-            fixture.Show(new BackgroundScreen(), menu);
+            BackgroundScreen background = new BackgroundScreen();
+            Game1.musicOn = true;
+            fixture.Show(background, menu);
             Game1.initialLevel = initialLevel;
 
             menu.HandleInput(Keys(Key.Enter));
 
             fixture.Top<LoadingScreen>();
+            // The menu music stops, and its audio is let go, once the background has gone.
+            fixture.PumpUntil(() => !fixture.Manager.GetScreens().Contains(background));
+            Assert.True(Field<Cue>(background, "backgroundMusic").IsStopped);
+            Assert.True(Field<AudioEngine>(background, "audioEngine").IsDisposed);
             fixture.PumpUntil(() => fixture.Manager.GetScreens().Any(screen => screen.GetType() == loaded));
             Assert.DoesNotContain(fixture.Manager.GetScreens(), screen => screen is MenuScreen || screen is BackgroundScreen);
             Assert.Equal(Microsoft.Xna.Framework.PlayerIndex.One, fixture.Manager.GetScreens().First(screen => screen.GetType() == loaded).ControllingPlayer);

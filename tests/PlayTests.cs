@@ -128,6 +128,23 @@ namespace PrototypeGame02.Tests
         }
 
         [Fact]
+        public void TheEarliestYearShowsTheLevelAsItSettledAtItsStart()
+        {
+            GameplayScreen play = fixture.Level(1);
+            Levels settled = new Levels(1);
+            settled.SettleBlocks();
+            play.showTimeSelect();
+            TimeSelectScreen select = fixture.Top<TimeSelectScreen>();
+            select.Update(Frame(1), false, false);
+
+            for (int year = 2400; year > -3000; year -= 100)
+                select.HandleInput(Keys(Key.Left));
+
+            Assert.Equal(-3000, play.gamestate.Year);
+            Assert.Equal(settled.blocks.SelectMany(block => block.pos), play.level.blocks.SelectMany(block => block.pos));
+        }
+
+        [Fact]
         public void AWarpIntoASolidObjectIsShownAsIllegalAndGoesBackToThePreviousYear()
         {
             GameplayScreen play = fixture.Level(1);
