@@ -36,7 +36,7 @@ namespace PrototypeGame02
             spriteSheetMoss = inputSheetMoss;
             // age and the first recorded initial condition both start at -3000, the same offset
             // Draw adds back when it fades in the moss.
-            center = position; size = blocksize; age = -3000;
+            center = position; size = blocksize; age = GameState.minYear;
             // The axis (sin a, cos a) runs along the height and (cos a, -sin a) along the width.
             // With angle 0 and size (40,20), pos[0] = position + (-20, 10), pos[1] = (+20, 10),
             // pos[2] = (+20, -10), pos[3] = (-20, -10).
@@ -56,7 +56,7 @@ namespace PrototypeGame02
             prevpos.CopyTo(tempPrevPos, 0);
             Vector2[] tempPrevVel = new Vector2[4];
             prevvel.CopyTo(tempPrevVel, 0);
-            BlockIC initialConditionTimeLine = new BlockIC(-3000,tempPos, tempPrevPos, tempPrevVel, size);
+            BlockIC initialConditionTimeLine = new BlockIC(GameState.minYear,tempPos, tempPrevPos, tempPrevVel, size);
             InitialCoditions.Add(initialConditionTimeLine);
             // Rest length of both diagonal constraints. It must be recomputed whenever size
             // changes, or the diagonals will pull against the edges.
@@ -226,7 +226,7 @@ namespace PrototypeGame02
             {
                 // Moss alpha climbs linearly from 0 at year -3000 to 255 at year 10000. For
                 // example, year 3500 gives 6500/13000 = 0.5, which is about 127.
-                spriteColor.A = (byte)MathHelper.Lerp(0, 255, (float)(year + 3000) / 13000);
+                spriteColor.A = (byte)MathHelper.Lerp(0, 255, (float)(year - GameState.minYear) / (GameState.maxYear - GameState.minYear));
                 // Moss is drawn at depth and the base sprite at depth + 0.0001, so the moss layer
                 // sorts in front of the base sprite.
                 spritebatch.Draw(spriteSheetMoss, new Rectangle((int)pos[3].X, (int)pos[3].Y, (int)size.X, (int)size.Y), spritesheetRectangle, spriteColor, -angle, Vector2.Zero, SpriteEffects.None, depth);

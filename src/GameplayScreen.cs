@@ -126,7 +126,7 @@ namespace PrototypeGame02
 
             // gamestate must exist first because the nearest index is looked up from
             // gamestate.Year. The player is created afterwards and reads level.initPos.
-            level.SeveralYearSim(13000, 10000);
+            level.SeveralYearSim(GameState.maxYear - GameState.minYear, GameState.maxYear);
             int initIndex = level.FindNearestIC(gamestate.Year);
             level.SetICForIndex(initIndex);
 
@@ -398,7 +398,7 @@ namespace PrototypeGame02
 
                             // Level 10 is the last level here. Finishing it stops the music and
                             // loads the ending instead of the next level.
-                            if (gamestate.Level != 10)
+                            if (gamestate.Level != GameState.maxLevel)
                                 LoadingScreen.Load(ScreenManager, false, true, null, gamestate, level, new GameScreen[]{});
                             else
                             {

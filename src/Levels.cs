@@ -1602,7 +1602,7 @@ namespace PrototypeGame02
             // Moss opacity rises linearly with the year. It is 0 at year -3000, about 59 at year
             // 0, and reaches 255 at year 10000. MathHelper.Lerp does not clamp, so years outside
             // that range go past the byte range before the cast.
-            rustycolor.A = (byte)MathHelper.Lerp(0f, 255f, (float)((gamestate.Year + 3000f) / 13000f));
+            rustycolor.A = (byte)MathHelper.Lerp(0f, 255f, (gamestate.Year - GameState.minYear) / (float)(GameState.maxYear - GameState.minYear));
 
             Door.Draw(renderer, graphics, spriteBatch);
 

@@ -24,7 +24,7 @@ namespace PrototypeGame02
             moveDirection = movedirection;
             // The first saved state is tagged year -3000 and holds the constructor's position and
             // angle, so a rewind can restore them.
-            MountainIC initCondition = new MountainIC(-3000, position, Angle);
+            MountainIC initCondition = new MountainIC(GameState.minYear, position, Angle);
             InitialCoditions.Add(initCondition);
         }
         public Mountain(Vector2 position, float Angle, Viewport viewport, Texture2D inputSheet, Rectangle inputsheetRectangle, Vector2 Size, float moverate, Vector2 movedirection, float rotationrate, bool Interacts)

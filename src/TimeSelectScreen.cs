@@ -107,7 +107,7 @@ namespace PrototypeGame02
             int count = gameState.Messages.Count;
 
             // Keys step one century per new press.
-            if ((10000 >= gameState.Year + 100)
+            if ((GameState.maxYear >= gameState.Year + 100)
                 && input.IsNewKeyPress(Keys.Right, ControllingPlayer, out playerIndex))
             {
                 gameState.Year += 100;
@@ -115,7 +115,7 @@ namespace PrototypeGame02
                 level.SetICForIndex(index);
             }
 
-            if ((-3000 <= gameState.Year - 100)
+            if ((GameState.minYear <= gameState.Year - 100)
                 && input.IsNewKeyPress(Keys.Left, ControllingPlayer, out playerIndex))
             {
                 gameState.Year -= 100;
@@ -127,7 +127,7 @@ namespace PrototypeGame02
             // it leaves zero. Momentum grows by .1 per stepping frame and the step is its whole
             // part times 100, so roughly the first ten frames move 100 years each, then 200. The
             // bound test uses the step about to be taken, keeping the year at or below 10000.
-            if ((10000 >= gameState.Year + ((int)(momentum + .1f) * 100))
+            if ((GameState.maxYear >= gameState.Year + ((int)(momentum + .1f) * 100))
                 && (gamePadState.ThumbSticks.Left.X > .75f || (gamePadState.ThumbSticks.Left.X > 0 && previousgamePadState.ThumbSticks.Left.X == 0)))
             {
                 momentum += .1f;
@@ -136,7 +136,7 @@ namespace PrototypeGame02
                 int index = level.FindNearestIC(gameState.Year);
                 level.SetICForIndex(index);
             }
-            else if ((-3000 <= gameState.Year - ((int)(momentum + .1f) * 100))
+            else if ((GameState.minYear <= gameState.Year - ((int)(momentum + .1f) * 100))
                 && (gamePadState.ThumbSticks.Left.X < -.75f || (gamePadState.ThumbSticks.Left.X < 0 && previousgamePadState.ThumbSticks.Left.X == 0)))
             {
                 momentum += .1f;
@@ -153,7 +153,7 @@ namespace PrototypeGame02
            
             
             // The D-pad moves one century per press edge, held within -3000 to 10000.
-            if ((10000 >= gameState.Year + 100)
+            if ((GameState.maxYear >= gameState.Year + 100)
                 && (gamePadState.DPad.Right == ButtonState.Pressed && previousgamePadState.DPad.Right == ButtonState.Released))
             {
                 gameState.Year += 100;
@@ -161,7 +161,7 @@ namespace PrototypeGame02
                 level.SetICForIndex(index);
             }
 
-            if ((-3000 <= gameState.Year - 100)
+            if ((GameState.minYear <= gameState.Year - 100)
                 && (gamePadState.DPad.Left == ButtonState.Pressed && previousgamePadState.DPad.Left == ButtonState.Released))
             {
                 gameState.Year -= 100;
@@ -246,7 +246,7 @@ namespace PrototypeGame02
             textPosition.Y = textPosition.Y*0.3f;
             textPosition.X = ((int)viewportSize.X)/6;
             //measuring text, seeing where the slider should be drawn:
-            float yearSliderXPosition = (gameState.Year - (-3000)) / ((float)(10000) - (float)(-3000));
+            float yearSliderXPosition = (gameState.Year - GameState.minYear) / (float)(GameState.maxYear - GameState.minYear);
             // Slider x between the bar's ends, inset 12 px on the left and 18 px on the right. At
             // 853 px wide the range is 225.25 to 621.75, so 0.46 lands near 408.
             int xpos = (int)MathHelper.Lerp((float)viewportSize.X / 4f + 12f, (float)viewportSize.X / 4f + ((float)viewportSize.X / 2f) - 18f, yearSliderXPosition);
@@ -280,14 +280,13 @@ namespace PrototypeGame02
             }
 
             //time bar endpoint text
-            int temp = 3000;
-            string BCText = temp.ToString("n0", CultureInfo.InvariantCulture) + "\n   B.C.";
+            string BCText = (-GameState.minYear).ToString("n0", CultureInfo.InvariantCulture) + "\n   B.C.";
             Vector2 BCTextSize = font.MeasureString(BCText);
             // The B.C. label ends at the bar's left edge, and the A.D. label starts at its right
             // edge, three quarters of the way across.
             Vector2 BCTextPosition = new Vector2((int)viewportSize.X / 4 - (int)BCTextSize.X, ((int)viewportSize.Y) * 3 / 4);
 
-            string ADText = (10000).ToString("n0", CultureInfo.InvariantCulture) + "\n   A.D.";
+            string ADText = GameState.maxYear.ToString("n0", CultureInfo.InvariantCulture) + "\n   A.D.";
             Vector2 ADTextSize = font.MeasureString(ADText);
             Vector2 ADTextPosition = new Vector2((int)(viewportSize.X / 4 + (int)viewportSize.X / 2), ((int)viewportSize.Y) * 3 / 4);
 
