@@ -120,21 +120,21 @@ namespace PrototypeGame02
         /// </summary>
         private string parseText(string text, SpriteFont font, int width)
         {
-            string strlen = string.Empty;
-            string ret = string.Empty;
+            string line = string.Empty;
+            string returnString = string.Empty;
 
             foreach (string word in text.Split(' '))
             {
-                if (font.MeasureString(strlen + word).X > width)
+                if (font.MeasureString(line + word).X > width)
                 {
-                    ret += strlen + '\n';
-                    strlen = string.Empty;
+                    returnString += line + '\n';
+                    line = string.Empty;
                 }
 
-                strlen += word + ' ';
+                line += word + ' ';
             }
 
-            return ret + strlen;
+            return returnString + line;
 
         }
     }

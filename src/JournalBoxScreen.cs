@@ -137,8 +137,8 @@ namespace PrototypeGame02
             if (gameState.showJournalHelp == true) // show help screen ?
             {
                 gameState.showJournalHelp = false; // don't do this again
-                JournalHelpScreen tmp = new JournalHelpScreen("");
-                ScreenManager.AddScreen(tmp, ControllingPlayer);
+                JournalHelpScreen journalHelpScreen = new JournalHelpScreen("");
+                ScreenManager.AddScreen(journalHelpScreen, ControllingPlayer);
             }
 
             int count = gameState.Messages.Count;

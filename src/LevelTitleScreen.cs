@@ -112,39 +112,39 @@ namespace PrototypeGame02
             // Center the Level text in the viewport.
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
-            string t1 = "Level " + gameState.Level.ToString();
-            string t2 = level.levelTitle;
-             Vector2 textSize = font.MeasureString(t1);
+            string levelText = "Level " + gameState.Level.ToString();
+            string titleText = level.levelTitle;
+             Vector2 textSize = font.MeasureString(levelText);
              // Each line is centred on its own width. The 25 pixel offsets place the level line
              // above centre and the title below.
              Vector2 position = (viewportSize - textSize) / 2.0f;
              position.Y = position.Y - 25.0f;
-             Vector2 textSize2 = font.MeasureString(t2);
+             Vector2 textSize2 = font.MeasureString(titleText);
              Vector2 position2 = (viewportSize - textSize2) / 2.0f;
              position2.Y = position2.Y + 25.0f;
 
-             Color color2;
+             Color levelColor;
              if (inc < 100)
              {
                  // Alpha rises linearly over the first 100 frames. At inc = 50 it is 127.
-                 color2 = new Color(255, 255, 255, (int) (inc * 255 / 100));
+                 levelColor = new Color(255, 255, 255, (int) (inc * 255 / 100));
              }
              else
              {
-                 color2 = new Color(255, 255, 255, 255);
+                 levelColor = new Color(255, 255, 255, 255);
               }
-             Color color3;
+             Color titleColor;
              // The title stays invisible until frame 100, then fades in over 155 frames. At inc =
              // 177 its alpha is 126, and the value stays below 255 until the else branch takes
              // over.
-             if (inc < 100) { color3 = new Color(255, 255, 255, 0); }
-             else if (inc < 255) {color3 = new Color(255, 255, 255, (int)((inc-100) * 255 / 155));}
-             else { color3 = new Color(255, 255, 255, 255); }
+             if (inc < 100) { titleColor = new Color(255, 255, 255, 0); }
+             else if (inc < 255) {titleColor = new Color(255, 255, 255, (int)((inc-100) * 255 / 155));}
+             else { titleColor = new Color(255, 255, 255, 255); }
         
             spriteBatch.Begin();
             // Casting to int snaps the text to whole pixels.
-            spriteBatch.DrawString(font, t1, new Vector2((int)position.X, (int)position.Y), color2);
-            spriteBatch.DrawString(font, t2, new Vector2((int)position2.X, (int)position2.Y), color3);
+            spriteBatch.DrawString(font, levelText, new Vector2((int)position.X, (int)position.Y), levelColor);
+            spriteBatch.DrawString(font, titleText, new Vector2((int)position2.X, (int)position2.Y), titleColor);
             spriteBatch.End();
         }
 

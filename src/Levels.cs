@@ -1218,11 +1218,11 @@ namespace PrototypeGame02
                 // A throwaway water chunk is fired from each spout for the full century. It
                 // reshapes the blocks it would hit, so corrosion is applied before the mountains
                 // age.
-                Water chonk = new Water(levelSize, 1, w.center, w.WaterChunk.initVelocity, w.WaterChunk.life);
+                Water waterChunk = new Water(levelSize, 1, w.center, w.WaterChunk.initVelocity, w.WaterChunk.life);
 
-                chonk.ResetWater(false); // Silent
+                waterChunk.ResetWater(false); // Silent
 
-                chonk.SimDetectAndReshapeBlocks(this, w);
+                waterChunk.SimDetectAndReshapeBlocks(this, w);
             }
 
             for (int i = 0; i < mountains.Count; i++)
@@ -1375,7 +1375,7 @@ namespace PrototypeGame02
             // The method returns false as soon as any active, interacting block reports that it
             // still moves after stiction. It returns true only when every such block has come to
             // rest, or when there are no such blocks.
-            bool anyHaveMoved = true;
+            bool noneHaveMoved = true;
             // Copy the blocks
             List<Block> copies = new List<Block>();
             foreach (Block B in blocks)
@@ -1398,13 +1398,13 @@ namespace PrototypeGame02
             {
                 if (blocks[i].interacts && blocks[i].active)
                 {
-                    var VelocityMagnitude = blocks[i].EnforceStiction();
+                    var atRest = blocks[i].EnforceStiction();
 
                     // EnforceStiction returns true for a block that has come to rest. False means
                     // it is still moving, so equilibrium has not been reached.
-                    if (VelocityMagnitude == false)
+                    if (atRest == false)
                     {
-                        anyHaveMoved = false;
+                        noneHaveMoved = false;
                     }
                     else // Return to clone's position and zero velocity
                     {
@@ -1422,7 +1422,7 @@ namespace PrototypeGame02
 
             // The result is true only if no active block moved. The settle loops use this as their
             // signal to break early.
-            return anyHaveMoved;
+            return noneHaveMoved;
         }
 
         /// <summary>
@@ -1434,7 +1434,7 @@ namespace PrototypeGame02
         public bool OneStepSimAndTestB()
         {
             // Update Forces
-            bool anyHaveMoved = true;
+            bool noneHaveMoved = true;
 
             // Simulate one step
             for (int i = 0; i < blocks.Count; i++)
@@ -1449,18 +1449,18 @@ namespace PrototypeGame02
             for (int i = 0; i < blocks.Count(); i++)
             {
                 // Stiction is checked here for every block, including inactive ones.
-                var VelocityMagnitude = blocks[i].EnforceStiction();
+                var atRest = blocks[i].EnforceStiction();
 
-                if (VelocityMagnitude == false)
+                if (atRest == false)
                 {
-                    anyHaveMoved = false;
+                    noneHaveMoved = false;
                 }
             }
 
 
-            if (anyHaveMoved)
+            if (noneHaveMoved)
             {
-                return anyHaveMoved;
+                return noneHaveMoved;
             }
 
             for (int j = 0; j < 10; j++)
@@ -1515,7 +1515,7 @@ namespace PrototypeGame02
                 }
             }
 
-            return anyHaveMoved;
+            return noneHaveMoved;
         }
 
         /// <summary>
@@ -1525,7 +1525,7 @@ namespace PrototypeGame02
         /// <returns></returns>
         public int FindNearestIC(int year)
         {
-            int litI = 0;
+            int nearestIndex = 0;
 
             // The search uses block 0's history as the reference for every block and mountain. It
             // needs at least one block, and it assumes all histories have the same length.
@@ -1535,12 +1535,12 @@ namespace PrototypeGame02
                 // latest index. If no entry matches, it returns 0, the oldest saved state.
                 if (blocks[0].InitialCoditions[blocks[0].InitialCoditions.Count - i - 1].ICYear == year)
                 {
-                    litI = blocks[0].InitialCoditions.Count - i - 1;
+                    nearestIndex = blocks[0].InitialCoditions.Count - i - 1;
                     break;
                 }
             }
 
-            return litI;
+            return nearestIndex;
         }
 
         public void RemoveICsUpTo(int index)
@@ -1606,16 +1606,15 @@ namespace PrototypeGame02
 
             Door.Draw(renderer, graphics, spriteBatch);
 
-            // The background is tiled in screen-sized cells over the whole level. The names are
-            // swapped, so y runs along the width and x along the height.
-            for (var y = 0; y < levelSize.X; y += fullscreen.Width)
+            // The background is tiled in screen-sized cells over the whole level.
+            for (var x = 0; x < levelSize.X; x += fullscreen.Width)
             {
-                for (var x = 0; x < levelSize.Y; x += fullscreen.Height)
+                for (var y = 0; y < levelSize.Y; y += fullscreen.Height)
                 {
-                    spriteBatch.Draw(background, new Rectangle(y, x, fullscreen.Width, fullscreen.Height), null, Color.Gray, 0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                    spriteBatch.Draw(background, new Rectangle(x, y, fullscreen.Width, fullscreen.Height), null, Color.Gray, 0f, new Vector2(0, 0), SpriteEffects.None, 1f);
                     // The moss layer is drawn at depth 0.9999, just in front of the base wall at
                     // depth 1.
-                    spriteBatch.Draw(backgroundMoss, new Rectangle(y, x, fullscreen.Width, fullscreen.Height), null, rustycolor, 0f, new Vector2(0, 0), SpriteEffects.None, 0.9999f);
+                    spriteBatch.Draw(backgroundMoss, new Rectangle(x, y, fullscreen.Width, fullscreen.Height), null, rustycolor, 0f, new Vector2(0, 0), SpriteEffects.None, 0.9999f);
                 }
             }
         }

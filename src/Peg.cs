@@ -94,7 +94,7 @@ namespace PrototypeGame02
             normal[3].Normalize();
             rhsInequality[3] = Vector2.Dot(normal[3], pos[3]);
 
-            float maxPenetration = float.MaxValue;
+            float minPenetration = float.MaxValue;
             int minipen = 0;
             float pen;
             for (int i = 0; i < 4; i++)
@@ -105,12 +105,12 @@ namespace PrototypeGame02
                     if (rhsInequality[i] - Vector2.Dot(testBlock.pos[j], normal[i]) > pen)
                     { pen = rhsInequality[i] - Vector2.Dot(testBlock.pos[j], normal[i]); }
                 }
-                if (pen < maxPenetration)
+                if (pen < minPenetration)
                 {
-                    maxPenetration = pen;
+                    minPenetration = pen;
                     minipen = i;
                 }
-            } // minipen is now the index of the normal along which projecting the polygon produces smallest penetration, maxPenetration is that distance.
+            } // minipen is now the index of the normal along which projecting the polygon produces smallest penetration, minPenetration is that distance.
 
             Vector2[] x = new Vector2[4];
             for (int i = 0; i < 4; i++)

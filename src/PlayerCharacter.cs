@@ -525,12 +525,12 @@ namespace PrototypeGame02
             List<WaterSpout> waterspout_list = level.waterspout;
 
             //logic for surface: hitsurface means that the player is done with their jump and has landed..
-            bool onsurftemp = false;
+            bool wasAirborne = false;
             // Remembers that the player was airborne at the start of the frame, so a landing in
             // this frame can be spotted at the end.
             if (onSurface == false)
             {
-                onsurftemp = true;
+                wasAirborne = true;
             }
 
             // Falling faster than three frames of gravity (1.2 units per frame) means the player
@@ -643,7 +643,7 @@ namespace PrototypeGame02
 
             //this signals a sound effect
             //if onSurface is true and previously it was false, then hitSurface is set true
-            if (onsurftemp && onSurface)
+            if (wasAirborne && onSurface)
             {
                 hitSurface = true;
             }
@@ -722,9 +722,9 @@ namespace PrototypeGame02
             //player rect..
             Rectangle player_rect = new Rectangle((int)pos.X - playerwidth / 2, (int)pos.Y - playerheight / 2, playerwidth, playerheight);
 
-            Rectangle note_rect = new Rectangle((int)door.center.X - (int)(door.size.X / 2), (int)door.center.Y - (int)(door.size.Y / 2), (int)door.size.X, (int)door.size.Y);
+            Rectangle door_rect = new Rectangle((int)door.center.X - (int)(door.size.X / 2), (int)door.center.Y - (int)(door.size.Y / 2), (int)door.size.X, (int)door.size.Y);
 
-            bool collided = player_rect.Intersects(note_rect);
+            bool collided = player_rect.Intersects(door_rect);
 
             if (collided)
             {
@@ -845,10 +845,10 @@ namespace PrototypeGame02
                     // Moves the player up so the bottom edge sits on that top.
                     pos += (normaldot - playerOutline[0].Y)*new Vector2(0, 1);
 
-                    float temp = Vector2.Dot(new Vector2(1, 0), player_motion);
+                    float tangentialMotion = Vector2.Dot(new Vector2(1, 0), player_motion);
                     // Keeps the horizontal velocity (times frictionCoefficient, 1) and removes the
                     // vertical one, so the player slides but stops falling.
-                    prevpos = pos - temp * frictionCoefficient * new Vector2(1, 0);
+                    prevpos = pos - tangentialMotion * frictionCoefficient * new Vector2(1, 0);
 
                     //this is the actual groundstate check..
                     onSurface = true;
@@ -877,10 +877,10 @@ namespace PrototypeGame02
                     }
                 }
                 pos += (normaldot - playerOutline[1].X) * new Vector2(1, 0);
-                float temp = Vector2.Dot(new Vector2(0, -1), player_motion);
+                float tangentialMotion = Vector2.Dot(new Vector2(0, -1), player_motion);
                 // Keeps only the vertical velocity, so hitting a wall stops sideways motion but
                 // not the fall.
-                prevpos = pos - temp * frictionCoefficient * new Vector2(0, -1);
+                prevpos = pos - tangentialMotion * frictionCoefficient * new Vector2(0, -1);
                 return;
             }
             else if (
@@ -906,8 +906,8 @@ namespace PrototypeGame02
                 // normaldot holds -maxX here, so adding playerOutline[3].X and multiplying by -X
                 // moves the left edge to maxX.
                 pos += (normaldot + playerOutline[3].X) * new Vector2(-1, 0);
-                float temp = Vector2.Dot(new Vector2(0, 1), player_motion);
-                prevpos = pos - temp * frictionCoefficient * new Vector2(0, 1);
+                float tangentialMotion = Vector2.Dot(new Vector2(0, 1), player_motion);
+                prevpos = pos - tangentialMotion * frictionCoefficient * new Vector2(0, 1);
                 return;
             }
             //normal special handling
@@ -956,14 +956,14 @@ namespace PrototypeGame02
                     {
                         //this is a regular wall
                         pos += normaldot * normals[index];
-                        float temp2 = Vector2.Dot(new Vector2(normals[index].Y, -normals[index].X), player_motion);
+                        float tangentialMotion = Vector2.Dot(new Vector2(normals[index].Y, -normals[index].X), player_motion);
                         if (Vector2.Dot(player_motion, normals[index]) > 0)
                         {
                             prevpos = pos - player_motion;
                         }
                         else
                         {
-                            prevpos = pos - temp2 * frictionCoefficient * new Vector2(normals[index].Y, -normals[index].X);
+                            prevpos = pos - tangentialMotion * frictionCoefficient * new Vector2(normals[index].Y, -normals[index].X);
                         }
                         return;
                     }
@@ -1050,8 +1050,8 @@ namespace PrototypeGame02
                     }
                     // The correction is applied once, for the first shape corner that passes.
                     pos -= normaldot * normals[index];
-                    float temp2 = Vector2.Dot(new Vector2(normals[index].Y, -normals[index].X), player_motion);
-                    prevpos = pos - temp2 * frictionCoefficient * new Vector2(normals[index].Y, -normals[index].X);
+                    float tangentialMotion = Vector2.Dot(new Vector2(normals[index].Y, -normals[index].X), player_motion);
+                    prevpos = pos - tangentialMotion * frictionCoefficient * new Vector2(normals[index].Y, -normals[index].X);
                     return;
                 }
             }

@@ -290,7 +290,7 @@ namespace PrototypeGame02
             Vector2 ADTextSize = font.MeasureString(ADText);
             Vector2 ADTextPosition = new Vector2((int)(viewportSize.X / 4 + (int)viewportSize.X / 2), ((int)viewportSize.Y) * 3 / 4);
 
-            Color tempC = new Color(255, 255, 255, (int)TransitionAlpha);
+            Color textColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // The texts are drawn with the transition fade:
             if(TransitionAlpha < 255)
@@ -305,17 +305,17 @@ namespace PrototypeGame02
                     topMessage = parseText(topMessage, font, ((int)viewportSize.X) * 2 / 3);                    
                     Rectangle backDrop = new Rectangle((int)(textPosition.X-15), (int)(textPosition.Y - 15), (int)(font.MeasureString(topMessage).X + 30),
                                                                 (int)(font.MeasureString(topMessage).Y + 30));
-                    Color temp3 = new Color(255, 255, 255, (int)TransitionAlpha);
+                    Color backdropColor = new Color(255, 255, 255, (int)TransitionAlpha);
                     // The backdrop stays at three quarters of the text alpha, for example 191 at
                     // full fade-in.
-                    temp3.A = (byte)((TransitionAlpha * 3)/4);
-                    spriteBatch.Draw(gradientTexture, backDrop, temp3);
-                    spriteBatch.DrawString(font, topMessage, textPosition, tempC);
-                    spriteBatch.Draw(LThumb, new Rectangle((int)textPosition.X + 105, (int)textPosition.Y + 165, 30, 30), tempC);
-                    spriteBatch.Draw(DPad, new Rectangle((int)textPosition.X + 170, (int)textPosition.Y + 165, 30, 30), tempC);
-                    spriteBatch.Draw(XButton, new Rectangle((int)textPosition.X + 58, (int)textPosition.Y + 190, 30, 30), tempC);
-                    spriteBatch.Draw(AButton, new Rectangle((int)textPosition.X + 372, (int)textPosition.Y + 190, 30, 30), tempC);
-                    spriteBatch.Draw(BButton, new Rectangle((int)textPosition.X + 31, (int)textPosition.Y + 215, 30, 30), tempC);
+                    backdropColor.A = (byte)((TransitionAlpha * 3)/4);
+                    spriteBatch.Draw(gradientTexture, backDrop, backdropColor);
+                    spriteBatch.DrawString(font, topMessage, textPosition, textColor);
+                    spriteBatch.Draw(LThumb, new Rectangle((int)textPosition.X + 105, (int)textPosition.Y + 165, 30, 30), textColor);
+                    spriteBatch.Draw(DPad, new Rectangle((int)textPosition.X + 170, (int)textPosition.Y + 165, 30, 30), textColor);
+                    spriteBatch.Draw(XButton, new Rectangle((int)textPosition.X + 58, (int)textPosition.Y + 190, 30, 30), textColor);
+                    spriteBatch.Draw(AButton, new Rectangle((int)textPosition.X + 372, (int)textPosition.Y + 190, 30, 30), textColor);
+                    spriteBatch.Draw(BButton, new Rectangle((int)textPosition.X + 31, (int)textPosition.Y + 215, 30, 30), textColor);
                 }
                 // Middle half of the screen at three quarters height, cut from the 720×80 region
                 // at (44,44) of the timeline sheet. Layer depth has no effect under Immediate
@@ -330,15 +330,15 @@ namespace PrototypeGame02
                                 new Rectangle(45, 132, 7, 56),
                                 Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.99f);
 
-                spriteBatch.DrawString(font, yearSelectText, yearSelectTextPosition, tempC);
-                spriteBatch.DrawString(font, yearSelectTextYear, yearSelectTextPositionYear, tempC);
+                spriteBatch.DrawString(font, yearSelectText, yearSelectTextPosition, textColor);
+                spriteBatch.DrawString(font, yearSelectTextYear, yearSelectTextPositionYear, textColor);
 
-                spriteBatch.Draw(AButton, new Rectangle((int)viewport.Width/4, (int)viewportSize.Y - 55, 30, 30), tempC);
-                spriteBatch.Draw(BButton, new Rectangle((int)viewport.Width / 4 + 135, (int)viewportSize.Y - 55, 30, 30), tempC);
+                spriteBatch.Draw(AButton, new Rectangle((int)viewport.Width/4, (int)viewportSize.Y - 55, 30, 30), textColor);
+                spriteBatch.Draw(BButton, new Rectangle((int)viewport.Width / 4 + 135, (int)viewportSize.Y - 55, 30, 30), textColor);
                 spriteBatch.DrawString(font, "Accept          Cancel",
-                                        new Vector2((int)viewport.Width / 4 + 40, (int)viewportSize.Y - 50), tempC);
-                spriteBatch.DrawString(font, BCText, BCTextPosition, tempC);
-                spriteBatch.DrawString(font, ADText, ADTextPosition, tempC);
+                                        new Vector2((int)viewport.Width / 4 + 40, (int)viewportSize.Y - 50), textColor);
+                spriteBatch.DrawString(font, BCText, BCTextPosition, textColor);
+                spriteBatch.DrawString(font, ADText, ADTextPosition, textColor);
                 
            spriteBatch.End();
 

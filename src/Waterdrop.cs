@@ -193,7 +193,7 @@ namespace PrototypeGame02
             // Only ring points collide; the center is carried along by the shape constraints.
             for (int i = 1; i < NUMPOINTS; i++)
             {
-                float FrictionTime;
+                float tangentialMotion;
                 Vector2 center = pos[i];
                 Vector2 prevcenter = prevpos[i];
                 Vector2 force = pos[i] - prevpos[i];
@@ -269,11 +269,11 @@ namespace PrototypeGame02
                     center += mindifference * normal[index];//Push the point out of the line segment
 
                     // Tangential component of the velocity along the exit edge.
-                    FrictionTime = Vector2.Dot(new Vector2(normal[index].Y, -normal[index].X), force);
+                    tangentialMotion = Vector2.Dot(new Vector2(normal[index].Y, -normal[index].X), force);
 
                     // Rebuilding prevpos from only the tangent scaled by frictionCoefficient (1)
                     // keeps sliding motion and removes motion into the surface.
-                    prevcenter = center - FrictionTime * frictionCoefficient * new Vector2(normal[index].Y, -normal[index].X);//Change prevPoints to point back outside of the line segment
+                    prevcenter = center - tangentialMotion * frictionCoefficient * new Vector2(normal[index].Y, -normal[index].X);//Change prevPoints to point back outside of the line segment
 
                     pos[i] = center;
                     prevpos[i] = prevcenter;
