@@ -53,8 +53,8 @@ namespace PrototypeGame02
             renderer.Projection = Matrix.CreateOrthographicOffCenter
                (
                  0,
-                 (float)ScreenManager.Game.GraphicsDevice.Viewport.Width,
-                 (float)ScreenManager.Game.GraphicsDevice.Viewport.Height,
+                 ScreenManager.Game.GraphicsDevice.Viewport.Width,
+                 ScreenManager.Game.GraphicsDevice.Viewport.Height,
                  0,
                  0,
                  1

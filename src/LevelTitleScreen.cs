@@ -127,7 +127,7 @@ namespace PrototypeGame02
              if (inc < 100)
              {
                  // Alpha rises linearly over the first 100 frames. At inc = 50 it is 127.
-                 levelColor = new Color(255, 255, 255, (int) (inc * 255 / 100));
+                 levelColor = new Color(255, 255, 255, inc * 255 / 100);
              }
              else
              {
@@ -138,7 +138,7 @@ namespace PrototypeGame02
              // 177 its alpha is 126, and the value stays below 255 until the else branch takes
              // over.
              if (inc < 100) { titleColor = new Color(255, 255, 255, 0); }
-             else if (inc < 255) {titleColor = new Color(255, 255, 255, (int)((inc-100) * 255 / 155));}
+             else if (inc < 255) {titleColor = new Color(255, 255, 255, (inc-100) * 255 / 155);}
              else { titleColor = new Color(255, 255, 255, 255); }
         
             spriteBatch.Begin();

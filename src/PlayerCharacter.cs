@@ -944,7 +944,7 @@ namespace PrototypeGame02
                     if (angle > 45 && angle < 135)
                     {
                         //this is a surface
-                        pos += (coefficients[index] - Vector2.Dot(normals[index], playerOutline[i])) / (float)Vector2.Dot(normals[index], new Vector2(0,-1)) * new Vector2(0, -1);
+                        pos += (coefficients[index] - Vector2.Dot(normals[index], playerOutline[i])) / Vector2.Dot(normals[index], new Vector2(0,-1)) * new Vector2(0, -1);
                         prevpos = pos;
                         onSurface = true;
 

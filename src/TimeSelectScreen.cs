@@ -249,7 +249,7 @@ namespace PrototypeGame02
             float yearSliderXPosition = (gameState.Year - GameState.minYear) / (float)(GameState.maxYear - GameState.minYear);
             // Slider x between the bar's ends, inset 12 px on the left and 18 px on the right. At
             // 853 px wide the range is 225.25 to 621.75, so 0.46 lands near 408.
-            int xpos = (int)MathHelper.Lerp((float)viewportSize.X / 4f + 12f, (float)viewportSize.X / 4f + ((float)viewportSize.X / 2f) - 18f, yearSliderXPosition);
+            int xpos = (int)MathHelper.Lerp(viewportSize.X / 4f + 12f, viewportSize.X / 4f + (viewportSize.X / 2f) - 18f, yearSliderXPosition);
 
             //year text above time bar
             string yearSelectText;
@@ -333,10 +333,10 @@ namespace PrototypeGame02
                 spriteBatch.DrawString(font, yearSelectText, yearSelectTextPosition, textColor);
                 spriteBatch.DrawString(font, yearSelectTextYear, yearSelectTextPositionYear, textColor);
 
-                spriteBatch.Draw(AButton, new Rectangle((int)viewport.Width/4, (int)viewportSize.Y - 55, 30, 30), textColor);
-                spriteBatch.Draw(BButton, new Rectangle((int)viewport.Width / 4 + 135, (int)viewportSize.Y - 55, 30, 30), textColor);
+                spriteBatch.Draw(AButton, new Rectangle(viewport.Width/4, (int)viewportSize.Y - 55, 30, 30), textColor);
+                spriteBatch.Draw(BButton, new Rectangle(viewport.Width / 4 + 135, (int)viewportSize.Y - 55, 30, 30), textColor);
                 spriteBatch.DrawString(font, "Accept          Cancel",
-                                        new Vector2((int)viewport.Width / 4 + 40, (int)viewportSize.Y - 50), textColor);
+                                        new Vector2(viewport.Width / 4 + 40, (int)viewportSize.Y - 50), textColor);
                 spriteBatch.DrawString(font, BCText, BCTextPosition, textColor);
                 spriteBatch.DrawString(font, ADText, ADTextPosition, textColor);
                 

@@ -72,7 +72,7 @@ namespace PrototypeGame02
         }
         public Water(Vector2 levelsize, int nump)
         {
-            l = (float)Math.Sqrt(rho_not / (float)x);
+            l = (float)Math.Sqrt(rho_not / x);
             NUM_PARTICLES = nump;
             pos = new Vector2[NUM_PARTICLES];
             vel = new Vector2[NUM_PARTICLES];
@@ -89,7 +89,7 @@ namespace PrototypeGame02
             for (int i = 0; i < NUM_PARTICLES; i++)
             {
                 rho[i] = rho_not;
-                pos[i] = new Vector2(300f + 2f * (float)i, 320f + 2f * (float)i);
+                pos[i] = new Vector2(300f + 2f * i, 320f + 2f * i);
                 vel[i] = new Vector2(0, 0);
                 vel_plushalf[i] = new Vector2(0, 0);
                 vel_minushalf[i] = new Vector2(0, 0);
@@ -117,14 +117,14 @@ namespace PrototypeGame02
                     pos[i] = initPosition 
                         + new Vector2((float)-(NUM_PARTICLES / 2 * Math.Cos(angle)), (float)(NUM_PARTICLES / 2 * Math.Sin(angle))) 
                         + new Vector2(rand.Next(5) - 2
-                         + (float)((float)i * Math.Cos(angle)), rand.Next(5) - 2
-                         - (float)((float)i * Math.Sin(angle)));
+                         + (float)(i * Math.Cos(angle)), rand.Next(5) - 2
+                         - (float)(i * Math.Sin(angle)));
                 }
                 else
                 {
                     pos[i] = initPosition
                         + new Vector2((float)-(NUM_PARTICLES / 2 * Math.Cos(angle)), (float)(NUM_PARTICLES / 2 * Math.Sin(angle)))
-                        + new Vector2((float)((float)i * Math.Cos(angle)), -(float)((float)i * Math.Sin(angle)));
+                        + new Vector2((float)(i * Math.Cos(angle)), -(float)(i * Math.Sin(angle)));
                 }
                 vel[i] = initVelocity;
                 vel_plushalf[i] = initVelocity;
@@ -643,8 +643,8 @@ namespace PrototypeGame02
             }
             //Equation in the writeup, not in the simulation because for that one step to count, I'd have to distinguish r == 0 and other cases in here
             //  (Thus making this function useless for anything else)
-            return 315f / (64f * (float)Math.PI * (float)Math.Pow((double)h, 9))
-                * (float)Math.Pow((double)(h * h - x.Length() * x.Length()), 3);
+            return 315f / (64f * (float)Math.PI * (float)Math.Pow(h, 9))
+                * (float)Math.Pow(h * h - x.Length() * x.Length(), 3);
             
         }
         public Vector2 GradW_Default(Vector2 x)
@@ -653,8 +653,8 @@ namespace PrototypeGame02
             {
                 return new Vector2(0f, 0f);
             }
-            return (-945f * x) / (32f * (float)Math.PI * (float)Math.Pow((double)h, 9)) *
-                (float)Math.Pow((double)(h * h - x.Length() * x.Length()), 2);
+            return (-945f * x) / (32f * (float)Math.PI * (float)Math.Pow(h, 9)) *
+                (float)Math.Pow(h * h - x.Length() * x.Length(), 2);
         }
         public float LaplaceW_Default(Vector2 x)
         {
@@ -662,7 +662,7 @@ namespace PrototypeGame02
             {
                 return 0f;
             }
-            return (-945) / (32 * (float)Math.PI * (float)Math.Pow((double)h, 9))
+            return (-945) / (32 * (float)Math.PI * (float)Math.Pow(h, 9))
                 * (h * h - x.Length() * x.Length()) * (3 * h * h - 7 * x.Length() * x.Length());
         }
         public float W_Pressure(Vector2 x)
@@ -671,7 +671,7 @@ namespace PrototypeGame02
             {
                 return 0f;
             }
-            return 15f / (float)(Math.PI * Math.Pow((double)h, 6))
+            return 15f / (float)(Math.PI * Math.Pow(h, 6))
                 * (float)Math.Pow(h - x.Length(), 3);
         }
         public Vector2 GradW_Pressure(Vector2 x)
@@ -686,11 +686,11 @@ namespace PrototypeGame02
             {
                 Random rand = new Random();
 
-                double angle = Math.PI * (double)rand.Next(360) / 180;
+                double angle = Math.PI * rand.Next(360) / 180;
                 return (float)rand.Next(10) / 100000 * new Vector2((float)Math.Sin(angle), (float)Math.Cos(angle));
             }
-            return -45f * (float)Math.Pow((double)(h - x.Length()), 2) * x
-                / ((x.Length() + float.Epsilon) * (float)Math.PI * (float)Math.Pow((double)h, 6));
+            return -45f * (float)Math.Pow(h - x.Length(), 2) * x
+                / ((x.Length() + float.Epsilon) * (float)Math.PI * (float)Math.Pow(h, 6));
         }
         public float LaplaceW_Pressure(Vector2 x)
         {
@@ -698,7 +698,7 @@ namespace PrototypeGame02
             {
                 return 0f;
             }
-            return -90 / (x.Length() * (float)(Math.PI * Math.Pow((double)h, 6)))
+            return -90 / (x.Length() * (float)(Math.PI * Math.Pow(h, 6)))
                 * (h - x.Length()) * (h - 2f * x.Length());
         }
         public float W_Viscosity(Vector2 x)
@@ -707,9 +707,9 @@ namespace PrototypeGame02
             {
                 return 0f;
             }
-            return (15f * (-(float)Math.Pow((double)x.Length(), 3) / (2f * (float)Math.Pow((double)h, 3))
-                + (float)Math.Pow((double)x.Length(), 2) / (float)Math.Pow((double)h, 3) + h / (2f * x.Length()) - 1f))
-                / (2f * (float)Math.PI * (float)Math.Pow((double)h, 3));
+            return (15f * (-(float)Math.Pow(x.Length(), 3) / (2f * (float)Math.Pow(h, 3))
+                + (float)Math.Pow(x.Length(), 2) / (float)Math.Pow(h, 3) + h / (2f * x.Length()) - 1f))
+                / (2f * (float)Math.PI * (float)Math.Pow(h, 3));
         }
         public Vector2 GradW_Viscosity(Vector2 x)
         {
@@ -717,8 +717,8 @@ namespace PrototypeGame02
             {
                 return new Vector2(0f, 0f);
             }
-            return (15*x * (-3 * x.Length() / (2f * (float)Math.Pow((double)h, 3)) + 2 / (float)Math.Pow((double)h, 2)
-                - h / (2 * (float)Math.Pow((double)x.Length(), 3)))) / (2f * (float)Math.PI * (float)Math.Pow((double)h, 3));
+            return (15*x * (-3 * x.Length() / (2f * (float)Math.Pow(h, 3)) + 2 / (float)Math.Pow(h, 2)
+                - h / (2 * (float)Math.Pow(x.Length(), 3)))) / (2f * (float)Math.PI * (float)Math.Pow(h, 3));
         }
         public float LaplaceW_Viscosity(Vector2 x)
         {
@@ -726,7 +726,7 @@ namespace PrototypeGame02
             {
                 return 0f;
             }
-            return (45 * (h - x.Length())) / (float)(Math.PI * Math.Pow((double)h, 6));
+            return (45 * (h - x.Length())) / (float)(Math.PI * Math.Pow(h, 6));
         }
         public void HashMetaBalls()
         {
@@ -760,7 +760,7 @@ namespace PrototypeGame02
                         // together.
                         if (metaBalls.ContainsKey(bin))
                         {
-                            float oldparticleval = (float)metaBalls[bin];
+                            float oldparticleval = metaBalls[bin];
                             metaBalls.Remove(bin);
                             metaBalls.Add(bin, oldparticleval + v);
                         }

@@ -141,8 +141,8 @@ namespace PrototypeGame02
                     float clampy = MathHelper.Clamp(pos[j].Y, 0, level.levelSize.Y);//Clamp the pos within the level boundaries
                     // Damping grows with how far the point lies outside the level, so points far
                     // off the map lose velocity faster.
-                    prevpos[j].Y += (pos[j].Y - prevpos[j].Y) * 0.01f * (float)Math.Abs(clampy - pos[j].Y);// Applies friction to the y axis
-                    prevpos[j].X += (pos[j].X - prevpos[j].X) * 0.01f * (float)Math.Abs(clampx - pos[j].X);// Applies friction to the x axis
+                    prevpos[j].Y += (pos[j].Y - prevpos[j].Y) * 0.01f * Math.Abs(clampy - pos[j].Y);// Applies friction to the y axis
+                    prevpos[j].X += (pos[j].X - prevpos[j].X) * 0.01f * Math.Abs(clampx - pos[j].X);// Applies friction to the x axis
                     // Only 1% of the overshoot is removed per iteration, so points drift back
                     // rather than snap to the edge.
                     pos[j].X += 0.01f * (clampx - pos[j].X);// Pushes the points back onto the map if they are off
