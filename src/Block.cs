@@ -159,10 +159,8 @@ namespace PrototypeGame02
             prevvel.CopyTo(tempPrevVel, 0);
             Vector2[] tempForces = new Vector2[4];
             forces.CopyTo(tempForces, 0);
-            bool tempActive = false;
-            tempActive = active;
             Block copiedBlock = new Block(tempPos, tempPrevPos, tempPrevVel, tempForces, center, size, diagSize, age, frictionCoefficient,spritesheetRectangle,spriteSheet, spriteSheetMoss, levelSize);
-            copiedBlock.active = tempActive;
+            copiedBlock.active = active;
             copiedBlock.interacts = interacts;
 
             List<BlockIC> tempInitialCoditions = new List<BlockIC>();
@@ -242,15 +240,6 @@ namespace PrototypeGame02
         {
             float maxSpeedStiction = 0.04f;
             Vector2 tempVelocity = ((pos[0] - prevpos[0] * 1) - prevvel[0] * 1) * 1;
-            tempVelocity.Length();
-            Vector2 tempVelocity2 = ((pos[1] - prevpos[1] * 1) - prevvel[1] * 1) * 1;
-            tempVelocity2.Length();
-            Vector2 tempVelocity3 = ((pos[2] - prevpos[2] * 1) - prevvel[2] * 1) * 1;
-            tempVelocity3.Length();
-            Vector2 tempVelocity4 = ((pos[3] - prevpos[3] * 1) - prevvel[3] * 1) * 1;
-            tempVelocity4.Length();
-
-            tempVelocity = ((pos[0] - prevpos[0] * 1) - prevvel[0] * 1) * 1;
             if (tempVelocity.Length() < maxSpeedStiction)
             {
                 tempVelocity = ((pos[1] - prevpos[1] * 1) - prevvel[1] * 1) * 1;

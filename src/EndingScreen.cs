@@ -180,8 +180,6 @@ namespace PrototypeGame02
             }
             else
             {
-                Vector2 movement = gamepadState.ThumbSticks.Left;
-
                 // A restarts the scroll only after the credits finish, matching when the A prompt
                 // is drawn.
                 if (creditsComplete)
@@ -224,7 +222,6 @@ namespace PrototypeGame02
 
             Rectangle screenRect = new Rectangle(0, 0, ViewPort.Width, ViewPort.Height); //rectangle encompassing all of the graphics device
             Matrix identityMatrix = Matrix.Identity;
-            Color tint = Color.White;
 
             // BackToFront with depth 1 keeps the mural at the back layer of this batch.
             spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, SamplerState.LinearClamp, DepthStencilState.None, RasterizerState.CullNone, null, identityMatrix); //begin the drawing process

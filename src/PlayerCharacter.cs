@@ -204,13 +204,11 @@ namespace PrototypeGame02
         }
 
         /// <summary>
-        /// True if the player overlaps any active block or any mountain; pegs are read but never
-        /// tested.
+        /// True if the player overlaps any active block or any mountain; pegs are not tested.
         /// </summary>
         public bool IsInsideObject(Levels level)
         {
             List<Block> blocks_list = level.blocks;
-            List<Peg> pegs_list = level.pegs;
             List<Mountain> mountains_list = level.mountains;
             for (int i = 0; i < 1; i++)
             {
@@ -327,8 +325,6 @@ namespace PrototypeGame02
         public bool IsInsideObject(Vector2[] points)
         {
             //this function checks to see if the player is inside a block
-
-            Vector2 player_motion = pos - prevpos;
 
             int extrax = 0;
             int extray = 0;
@@ -520,7 +516,6 @@ namespace PrototypeGame02
         {
             //this is the logic that controls movement
             List<Block> blocks_list = level.blocks;
-            List<Peg> pegs_list = level.pegs;
             List<Mountain> mountains_list = level.mountains;
             List<WaterSpout> waterspout_list = level.waterspout;
 

@@ -104,8 +104,6 @@ namespace PrototypeGame02
             // ControllingPlayer must be set, because reading Value on a null player index throws.
             GamePadState gamePadState = input.CurrentGamePadStates[(int)ControllingPlayer.Value];
 
-            int count = gameState.Messages.Count;
-
             // Keys step one century per new press.
             if ((GameState.maxYear >= gameState.Year + 100)
                 && input.IsNewKeyPress(Keys.Right, ControllingPlayer, out playerIndex))

@@ -138,7 +138,6 @@ namespace PrototypeGame02
             testrect.Inflate(-5, -5);
             foreach (Vector2 particle in pos)
             {
-                Rectangle particlerect = new Rectangle((int)particle.X, (int)particle.Y, 1, 1);
                 if (testrect.Intersects(new Rectangle((int)particle.X, (int)particle.Y, 1, 1)))
                     return true;
             }
