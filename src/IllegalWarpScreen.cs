@@ -90,23 +90,23 @@ namespace PrototypeGame02
             //split text into single words
             //measure words and build string until to wide, add linebreak
 
-            string output = string.Empty; //current line
-            string returnOutput = string.Empty;
+            string line = string.Empty; //current line
+            string returnString = string.Empty;
             //measure string, each new word...
 
             string[] words = text.Split(' ');
 
             foreach (string word in words)
             {
-                if (font.MeasureString(output + word).X > width)
+                if (font.MeasureString(line + word).X > width)
                 {
-                    returnOutput += output + '\n';
-                    output = string.Empty;
+                    returnString += line + '\n';
+                    line = string.Empty;
                 }
-                output += word + ' ';
+                line += word + ' ';
             }
 
-            return returnOutput + output;
+            return returnString + line;
         }
 
         private void BackgroundWorkerThreadA()
