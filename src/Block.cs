@@ -404,7 +404,7 @@ namespace PrototypeGame02
                     float tTangent = Vector2.Dot(oldpos - TestBlockNewTestPrevPos[i], dirTangent);
                     float tNormal = Vector2.Dot(oldpos - TestBlockNewTestPrevPos[i], Normals[minProjectionIndex]);
 
-                    Vector2 contactPoint = TestBlockNewTestPos[i] + (maxProjection[minProjectionIndex] - BlockProjectionTest[minProjectionIndex]) * massScaling * 0.5f * Normals[minProjectionIndex]; ;
+                    Vector2 contactPoint = TestBlockNewTestPos[i] + (maxProjection[minProjectionIndex] - BlockProjectionTest[minProjectionIndex]) * massScaling * 0.5f * Normals[minProjectionIndex];
                     // The corner is moved half the penetration depth outward along the chosen
                     // normal. The other half goes to this block through tx below.
                     testBlock.pos[i] += (maxProjection[minProjectionIndex] - BlockProjectionTest[minProjectionIndex]) * massScaling * 0.5f * Normals[minProjectionIndex];

@@ -58,16 +58,16 @@ namespace PrototypeGame02
         {
             switch (levelnum)
             {
-                case 1: Level1(); ;break;
-                case 2: Level2(); ;break;
-                case 3: Level3(); ;break;
-                case 4: Level4(); ;break;
-                case 5: Level5(); ;break;
-                case 6: Level6(); ;break;
-                case 7: Level7(); ;break;
-                case 8: Level8(); ;break;
-                case 9: Level9(); ;break;
-                case 10: Level10(); ;break;
+                case 1: Level1(); break;
+                case 2: Level2(); break;
+                case 3: Level3(); break;
+                case 4: Level4(); break;
+                case 5: Level5(); break;
+                case 6: Level6(); break;
+                case 7: Level7(); break;
+                case 8: Level8(); break;
+                case 9: Level9(); break;
+                case 10: Level10(); break;
 
                 case 99: LevelX1(); break;
             }
